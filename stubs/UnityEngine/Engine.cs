@@ -184,6 +184,7 @@ namespace UnityEngine {
 namespace UnityEngine.SceneManagement {
 	public struct Scene {
 		public string name { get; internal set; }
+		public int handle { get; internal set; }
 	}
 
 	public static class SceneManager {
@@ -196,7 +197,7 @@ namespace UnityEngine.SceneManagement {
 		// The current scene's objects are destroyed; the host builds the named scene.
 		public static void LoadScene (string sceneName) {
 			GameObject.all.ToList ().ForEach (Object.Destroy);
-			activeScene = new Scene { name = sceneName };
+			activeScene = new Scene { name = sceneName, handle = activeScene.handle + 1 };
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace UnityEngine {
 		public static void Destroy (Object obj) {
 			obj.destroyed = true;
 			GameObject gameObject = obj as GameObject;
-			if (gameObject != null) {
+			if ((object) gameObject != null) {
 				GameObject.all.Remove (gameObject);
 				gameObject.components.ForEach (c => c.destroyed = true);
 			}
