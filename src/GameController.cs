@@ -286,6 +286,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	private void ResetGame () {
+		Time.timeScale = Config.INITIAL_TIME_SCALE;
 		SceneManager.LoadScene ("StartScene");
 	}
 

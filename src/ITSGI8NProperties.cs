@@ -32,11 +32,11 @@ public class ITSGI8NProperties {
 	}
 
 	/// <summary>
-	/// Dropping the instance means the next Instance call reloads the dictionary, and the notifier
-	/// list starts out empty again.
+	/// Reloads the dictionary in place for the current language, so the registered labels are
+	/// notified when it changed.
 	/// </summary>
 	public static void Reload () {
-		_instance = null;
+		Instance.Init ();
 	}
 
 	public string GetText (string key) {
@@ -61,6 +61,7 @@ public class ITSGI8NProperties {
 
 			// A missing or empty language file falls back to the default language's file.
 			if (res == null || String.IsNullOrEmpty (res.text)) {
+				Language = ITSGI8NConstants.DEFAULT_LANGUAGE;
 				resourceFileName = String.Format (ITSGI8NConstants.LANGUAGE_RESOURCE_FILE_FORMAT, ITSGI8NConstants.DEFAULT_LANGUAGE);
 				res = Resources.Load (resourceFileName) as TextAsset;
 			}
@@ -74,7 +75,7 @@ public class ITSGI8NProperties {
 				// Lines have the form key=value, and a literal \n in a value becomes a newline.
 				// Only the first '=' separates, and a repeated key throws in Add.
 				if (!String.IsNullOrEmpty (line) && !line.Trim ().Equals (string.Empty)) {
-					String [] l = line.Split (new char[] {'='});
+					String [] l = line.Split (new char[] {'='}, 2);
 					if (!String.IsNullOrEmpty (l [0]) && !l [0].Trim ().Equals (string.Empty)) {
 						dic.Add (l [0], l [1].Replace ("\\n", "\n"));
 					}

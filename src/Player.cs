@@ -72,7 +72,7 @@ public class Player : MonoBehaviour {
 
 		if (this.transform.position.x < intialPlayXOffSet) {
 			GetComponent<Rigidbody2D>().AddForce(new Vector3(-intialPlayXOffSet * 3, this.transform.position.y, this.transform.position.z));
-		}else if (this.transform.position.x < intialPlayXOffSet) {
+		}else if (this.transform.position.x > intialPlayXOffSet) {
 			GetComponent<Rigidbody2D>().AddForce(new Vector3(intialPlayXOffSet * 3, this.transform.position.y, this.transform.position.z));
 		}
 	}

@@ -4,12 +4,11 @@ public static class SOLRATIAStringHelper {
 
     public static string DecodeHtmlChars(string aText)
     {
-        // &amp; is decoded before numeric references, so "&amp;#65;" also becomes "A".
+        // &amp; is decoded after numeric references, so "&amp;#65;" becomes "&#65;".
         string s = aText.Replace("&lt;", "<")
                        .Replace("&gt;", ">")
                        .Replace("&quot;", "\"")
-                       .Replace("&apos;", "'")
-                       .Replace("&amp;", "&");
+                       .Replace("&apos;", "'");
         var clean = s.Split(new[] { "&#" }, StringSplitOptions.None);
         for (int i = 1; i < clean.Length; i++)
         {
@@ -29,8 +28,10 @@ public static class SOLRATIAStringHelper {
                 clean[i] = char.ConvertFromUtf32(n) + clean[i].Substring(pos + 1);
             }
             catch { 
+                // Not a number, so not a reference either: the prefix is put back.
+                clean[i] = "&#" + clean[i];
             }
         }
-        return string.Join(string.Empty, clean);
+        return string.Join(string.Empty, clean).Replace("&amp;", "&");
     }
 }
