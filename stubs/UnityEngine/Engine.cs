@@ -160,8 +160,8 @@ namespace UnityEngine {
 	}
 
 	// Stands in for the native Android plugin (ads, analytics, billing, cross-promotion), which is not
-	// rebuilt: each call is printed and recorded in Calls, and Call<T> answers the plain default, so no
-	// item is purchased, no rewarded video is loaded and no app of the day is available.
+	// rebuilt: each call is printed and recorded in Calls, strings quoted, and Call<T> answers the plain
+	// default, so no item is purchased, no rewarded video is loaded and no app of the day is available.
 	public class AndroidJavaObject {
 		public static readonly List<string> Calls = new List<string> ();
 
@@ -169,7 +169,7 @@ namespace UnityEngine {
 		}
 
 		public void Call (string methodName, params object[] args) {
-			string call = methodName + "(" + string.Join (", ", args) + ")";
+			string call = methodName + "(" + string.Join (", ", args.Select (a => a is string ? "\"" + a + "\"" : a)) + ")";
 			Calls.Add (call);
 			Console.WriteLine ("plugin: " + call);
 		}
