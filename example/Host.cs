@@ -51,9 +51,9 @@ public class Host {
 		switch (words [0]) {
 		case "tap":
 			Vector3 point = new Vector3 (Number (words [1]), Number (words [2]), 0);
-			return () => Frame (point, KeyCode.None);
+			return () => Frame (point);
 		case "back":
-			return () => Frame (null, KeyCode.Escape);
+			return () => Frame (key: KeyCode.Escape);
 		case "click":
 			string name = words [1];
 			return () => Click (name);
@@ -79,7 +79,7 @@ public class Host {
 	}
 
 	// One frame: a physics step while time runs, then Update, then the scene that was loaded, if any.
-	public void Frame (Vector3? press, KeyCode key) {
+	public void Frame (Vector3? press = null, KeyCode key = KeyCode.None) {
 		Input.SetFrame (press, key);
 		if (Time.timeScale > 0) {
 			Send ("FixedUpdate");
@@ -94,7 +94,7 @@ public class Host {
 		DateTime end = DateTime.Now.AddSeconds (seconds);
 		while (DateTime.Now < end) {
 			Thread.Sleep ((int) (Step * 1000));
-			Frame (null, KeyCode.None);
+			Frame ();
 		}
 	}
 

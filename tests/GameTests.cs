@@ -18,12 +18,8 @@ public class GameTests {
 		Host host = new Host ();
 		host.Run (Tap);
 		GameController.GetInstance ().GameStartedAt = DateTime.Now.AddSeconds (-3);
-		Next (host);
+		host.Frame ();
 		return host;
-	}
-
-	internal static void Next (Host host) {
-		host.Frame (null, KeyCode.None);
 	}
 
 	// The plugin calls that an action makes; the calls of earlier tests stay recorded.
@@ -55,7 +51,7 @@ public class GameTests {
 		GameObject pipe = GameObject.FindGameObjectsWithTag ("Pipe").OrderBy (X).Last ();
 		float[] before = { X (ground), X (background), X (pipe) };
 		float step = Config.GAME_SPEED * Host.Step;
-		Next (host);
+		host.Frame ();
 		Assert.Equal (before [0] - step, X (ground), 3);
 		Assert.Equal (before [1] - step / 10, X (background), 3);
 		Assert.Equal (before [2] - step, X (pipe), 3);
@@ -67,7 +63,7 @@ public class GameTests {
 		HashSet<string> recycled = new HashSet<string> ();
 		for (int frame = 0; frame < 600; frame++) {
 			Dictionary<GameObject, float> x = Object.FindObjectsOfType<Collider2D> ().ToDictionary (c => c.gameObject, c => X (c.gameObject));
-			Next (host);
+			host.Frame ();
 			foreach (GameObject moved in x.Keys.Where (o => X (o) > x [o])) {
 				Assert.Equal (X (moved), GameObject.FindGameObjectsWithTag (moved.tag).Max (X));
 				recycled.Add (moved.tag);
@@ -87,11 +83,11 @@ public class GameTests {
 	public void PipesAppearTwoSecondsAfterTheStartApartAtTheListedHeights () {
 		Host host = new Host ();
 		host.Run (Tap);
-		Next (host);
+		host.Frame ();
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("Pipe"));
 
 		GameController.GetInstance ().GameStartedAt = DateTime.Now.AddSeconds (-2.1);
-		Next (host);
+		host.Frame ();
 		GameObject[] pipes = GameObject.FindGameObjectsWithTag ("Pipe").OrderBy (X).ToArray ();
 		Assert.Equal (Config.MAX_PIPE_OBJECTS, pipes.Length);
 		Assert.All (pipes, p => Assert.Contains (p.transform.position.y, Config.PIPES_Y_RANGE));
@@ -107,8 +103,8 @@ public class GameTests {
 		Func<string, float> liftAfter = command => {
 			float before = body.totalForce.y;
 			host.Run (command);
-			Next (host);
-			Next (host);
+			host.Frame ();
+			host.Frame ();
 			return body.totalForce.y - before;
 		};
 
@@ -118,7 +114,7 @@ public class GameTests {
 		Assert.Equal (0, liftAfter (Tap));
 
 		player.transform.position = onGround;
-		Next (host);
+		host.Frame ();
 		host.Run (PauseOrPlay);
 		Assert.Equal (0, liftAfter (PauseOrPlay));
 	}
@@ -147,12 +143,12 @@ public class GameTests {
 		Vector3 start = player.transform.position;
 		float force = body.totalForce.x;
 		player.transform.position = new Vector3 (start.x + 1, start.y, 0);
-		Next (host);
+		host.Frame ();
 		Assert.True (body.totalForce.x < force);
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("Catapult"));
 
 		player.transform.position = new Vector3 (start.x - 2, start.y, 0);
-		Next (host);
+		host.Frame ();
 		Assert.Equal (Config.OUT_SCREEN_RIGHT, X (GameObject.FindGameObjectsWithTag ("Catapult").Single ()));
 
 		// The catapult pushes the player forward; its air sound plays at most once a second.
