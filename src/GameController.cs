@@ -425,7 +425,7 @@ public class GameController : MonoBehaviour {
 			}
 
 			Vector3 start = new Vector3 (this.lavaJoint.transform.position.x,
-				this.lavaJoint.transform.position.x,
+				this.lavaJoint.transform.position.y,
 				this.lavaJoint.transform.position.z);
 			Vector3 end = new Vector3 (this.lavaJoint.transform.position.x,
 				Player.GetInstance ().transform.position.y,

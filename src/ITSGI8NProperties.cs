@@ -73,8 +73,9 @@ public class ITSGI8NProperties {
 			dic.Clear ();
 			foreach (string line in lines) {
 				// Lines have the form key=value, and a literal \n in a value becomes a newline.
-				// Only the first '=' separates, and a repeated key throws in Add.
-				if (!String.IsNullOrEmpty (line) && !line.Trim ().Equals (string.Empty)) {
+				// Only the first '=' separates, a line without one is skipped, and a repeated key
+				// throws in Add.
+				if (!String.IsNullOrEmpty (line) && !line.Trim ().Equals (string.Empty) && line.Contains ("=")) {
 					String [] l = line.Split (new char[] {'='}, 2);
 					if (!String.IsNullOrEmpty (l [0]) && !l [0].Trim ().Equals (string.Empty)) {
 						dic.Add (l [0], l [1].Replace ("\\n", "\n"));

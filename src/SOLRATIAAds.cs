@@ -24,11 +24,11 @@ public class SOLRATIAAds : MonoBehaviour {
         get
         {
 
-            // If no scene instance woke up, one is made with new, so this getter never returns
-            // null.
+            // If no scene instance woke up, one is added to a new object named as the plugin's
+            // callbacks expect, so this getter never returns null.
             if (SOLRATIAAds._instance == null)
             {
-                SOLRATIAAds._instance = new SOLRATIAAds();
+                SOLRATIAAds._instance = new GameObject("SOLRATIAAds").AddComponent<SOLRATIAAds>();
             }
 
             return SOLRATIAAds._instance;

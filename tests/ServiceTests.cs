@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -76,6 +77,10 @@ public class ServiceTests {
 		new Host ();
 		Text hint = GameObject.Find ("Hint").GetComponent<Text> ();
 		Assert.Equal ("Toca para saltar, toca otra vez en el aire = doble salto", hint.text);
+
+		File.WriteAllText (Path.Combine (Application.dataPath, "Resources", "SOLRATIA", "i8n", "Commented_dictionary.txt"), "# a comment\nhint=Tap\n");
+		ChooseLanguage ("Commented");
+		Assert.Equal ("Tap", hint.text);
 
 		ChooseLanguage ("English");
 		Assert.Equal (EnglishHint, hint.text);
