@@ -72,7 +72,7 @@ public class Config : MonoBehaviour {
 
 	// Return a random X interval factor between 0 and 1
 	public static float NexRandomXInterval(){
-		return (float) rnd.NextDouble() * 1f;	
+		return (float) rnd.NextDouble();
 	}
 
 	/// <summary>

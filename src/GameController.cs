@@ -69,10 +69,10 @@ public class GameController : MonoBehaviour {
 		this.pauseImage.SetActive (true);
 		this.playImage.SetActive (false);
 
-		this.pausedMenu = Instantiate (this.pausedMenu) as GameObject;
+		this.pausedMenu = Instantiate (this.pausedMenu);
 		this.pausedMenu.SetActive (false);
 
-		this.catapult = Instantiate (this.catapult) as GameObject;
+		this.catapult = Instantiate (this.catapult);
 		this.catapult.SetActive (false);
 
 
@@ -84,7 +84,7 @@ public class GameController : MonoBehaviour {
 
 		grounds = GameObject.FindGameObjectsWithTag ("Ground");
 		for (int i = 0; i < maxGroundObjects -1 ;i++){
-			GameObject newObj = Instantiate (grounds [0]) as GameObject;
+			GameObject newObj = Instantiate (grounds [0]);
 			newObj.transform.position = grounds [0].transform.position;
 			Debug.Log ("grounds " + maxGroundObjects  + "->" + i);
 		}
@@ -136,7 +136,7 @@ public class GameController : MonoBehaviour {
 		pipes [0].SetActive (true);
 		this.SetInitialPipeConfig (pipes [0]);
 		for (int i = 0; i < Config.MAX_PIPE_OBJECTS - 1 ;i++){
-			GameObject newPipe = Instantiate (pipes [0]) as GameObject;
+			GameObject newPipe = Instantiate (pipes [0]);
 			this.SetInitialPipeConfig (newPipe);
 			newPipe.SetActive (true);
 			// The width used for spacing comes from the clones' collider, rounded to two decimals.
@@ -158,8 +158,7 @@ public class GameController : MonoBehaviour {
 		BoxCollider2D me  = this.GetComponent<BoxCollider2D>();
 		Debug.Log ("OnTriggerEnter2D " + this.tag + " hits with " + hit.gameObject.tag);
 		bool executeMove = false;
-		Collider2D collided = null;
-		collided = hit.GetComponent<BoxCollider2D> ();
+		Collider2D collided = hit.GetComponent<BoxCollider2D> ();
 		Vector3 pos = collided.transform.position;
 
 		if (hit.gameObject.tag == "Ground") {
@@ -245,7 +244,7 @@ public class GameController : MonoBehaviour {
         SOLRATIAAds.Instance.LoadBanner("ingame");
 
         Config.IS_START_MENU_ALREADY_SHOWN = true;
-		startMenuInstance = Instantiate (startMenu) as GameObject;
+		startMenuInstance = Instantiate (startMenu);
 		Time.timeScale = 0;
 	}
 
@@ -292,7 +291,7 @@ public class GameController : MonoBehaviour {
 
 	private void ShowEndMenu () {
         SOLRATIAAds.Instance.ShowBanner();
-        endMenuInstance = Instantiate (endMenu) as GameObject;
+        endMenuInstance = Instantiate (endMenu);
 		Time.timeScale = 0;
 
 		// Analytics

@@ -24,6 +24,6 @@ public class ITSGI8NTextUIComponent : MonoBehaviour, ITSGI8NProperties.IITSGI8NN
 	/// Text is read again on every enable, so a label shows the current language when it is shown.
 	/// </summary>
 	private void OnEnable () {
-		base.gameObject.GetComponent<Text> ().text = ITSGI8NProperties.Instance.GetText (TextPropertyKey);
+		gameObject.GetComponent<Text> ().text = ITSGI8NProperties.Instance.GetText (TextPropertyKey);
 	}
 }

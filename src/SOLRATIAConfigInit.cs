@@ -7,7 +7,7 @@ public class SOLRATIAConfigInit : MonoBehaviour
     void Awake()
     {
         // Touching Instance early makes the native controller exist before other scripts use it.
-        SOLRATIANativeAPIController a = SOLRATIANativeAPIController.Instance; ;
+        SOLRATIANativeAPIController a = SOLRATIANativeAPIController.Instance;
     }
 
     void Start()
