@@ -55,7 +55,7 @@ public class Config : MonoBehaviour {
 	}
 
 	// Return a random Y from Y range
-	public static float NexRandomItemsY(){
+	public static float NextRandomItemsY(){
 		int size = ITEMS_Y_RANGE.Count ();
 		// Next(size) returns 0 to size-1, so every listed Y can be picked and nothing outside the
 		// list can.
@@ -64,14 +64,14 @@ public class Config : MonoBehaviour {
 	}
 
 	// Return a random Y from Y range
-	public static float NexRandomPipeY(){
+	public static float NextRandomPipeY(){
 		int size = PIPES_Y_RANGE.Count ();
 		int index = rnd.Next (size);
 		return PIPES_Y_RANGE [index];
 	}
 
 	// Return a random X interval factor between 0 and 1
-	public static float NexRandomXInterval(){
+	public static float NextRandomXInterval(){
 		return (float) rnd.NextDouble();
 	}
 

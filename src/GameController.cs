@@ -104,15 +104,15 @@ public class GameController : MonoBehaviour {
 		platformYPosition.Add (2.5f);
 		platformYPosition.Add (3.5f);
 
-		int i2 = 0;
+		int groundIndex = 0;
 		foreach (GameObject item in grounds) {
 			this.groundObjectWidth = item.gameObject.GetComponent<SpriteRenderer> ().bounds.size.x;
 			Vector2 pos = item.transform.position;
 			// Pieces sit edge to edge from the start X, e.g. start -14 and width 1 give -14, -13,
 			// -12 and so on.
-			pos.x = (groundXInitialPosition + i2 * this.groundObjectWidth);
+			pos.x = (groundXInitialPosition + groundIndex * this.groundObjectWidth);
 			item.transform.position = pos;
-			i2++;
+			groundIndex++;
 			this.lastGroundXInitialPosition = pos.x;
 		}
 
@@ -212,13 +212,13 @@ public class GameController : MonoBehaviour {
 
 	private void SetInitialPipeConfig(GameObject pipeInstance){
 		Vector3 vec = pipeInstance.transform.position;
-		vec.y = Config.NexRandomPipeY();
+		vec.y = Config.NextRandomPipeY();
 		// The next pipe lands 10 to 30 pipe widths beyond the rightmost one, e.g. width 1 and
 		// factor 0.5 give last + 20.
 		if (this.lastPipeXInitialPosition > 0) {
-			vec.x = this.lastPipeXInitialPosition + (this.pipeObjectWidth * 10) + (this.pipeObjectWidth * 20.0f * Config.NexRandomXInterval ());
+			vec.x = this.lastPipeXInitialPosition + (this.pipeObjectWidth * 10) + (this.pipeObjectWidth * 20.0f * Config.NextRandomXInterval ());
 		} else {
-			vec.x = Config.OUT_SCREEN_RIGHT + (this.pipeObjectWidth * 10) + (this.pipeObjectWidth * 20.0f * Config.NexRandomXInterval());
+			vec.x = Config.OUT_SCREEN_RIGHT + (this.pipeObjectWidth * 10) + (this.pipeObjectWidth * 20.0f * Config.NextRandomXInterval());
 		}
 		vec.z = 1;
 		pipeInstance.transform.position = vec;
@@ -301,7 +301,7 @@ public class GameController : MonoBehaviour {
 	void Update () {
         // The back button opens the rating scene; time scale is restored first so that scene does
         // not load frozen.
-        if (SOLRATIAInputManager.wichDirection() == SOLRATIAInputManager.Swipe.BACK_BUTTOM) {
+        if (SOLRATIAInputManager.whichDirection() == SOLRATIAInputManager.Swipe.BACK_BUTTOM) {
             Debug.Log("LoadScene : AskRate");
             Time.timeScale = Config.INITIAL_TIME_SCALE;
             SceneManager.LoadScene("SOLRATIAAskRate");
@@ -356,7 +356,7 @@ public class GameController : MonoBehaviour {
 		 
 		// A tap only counts while time is frozen, and then it either starts the game or reloads
 		// the scene, depending on which menu exists.
-		if (Time.timeScale == 0 && SOLRATIAInputManager.wichDirection().Equals(SOLRATIAInputManager.Swipe.TAP)) {
+		if (Time.timeScale == 0 && SOLRATIAInputManager.whichDirection().Equals(SOLRATIAInputManager.Swipe.TAP)) {
 			if (startMenuInstance != null) {
 				StartGame ();
 			}
@@ -420,7 +420,7 @@ public class GameController : MonoBehaviour {
 				catapult.SetActive (true);
 				catapult.transform.position = new Vector3 (
 					Config.OUT_SCREEN_RIGHT,
-					Config.NexRandomPipeY (), catapult.transform.position.z);
+					Config.NextRandomPipeY (), catapult.transform.position.z);
 			}
 
 			Vector3 start = new Vector3 (this.lavaJoint.transform.position.x,

@@ -76,11 +76,11 @@ public class ITSGI8NProperties {
 				// Only the first '=' separates, a line without one is skipped, and a repeated key
 				// throws in Add.
 				if (!String.IsNullOrEmpty (line) && !line.Trim ().Equals (string.Empty) && line.Contains ("=")) {
-					String [] l = line.Split (new char[] {'='}, 2);
-					if (!String.IsNullOrEmpty (l [0]) && !l [0].Trim ().Equals (string.Empty)) {
-						dic.Add (l [0], l [1].Replace ("\\n", "\n"));
+					String [] keyAndValue = line.Split (new char[] {'='}, 2);
+					if (!String.IsNullOrEmpty (keyAndValue [0]) && !keyAndValue [0].Trim ().Equals (string.Empty)) {
+						dic.Add (keyAndValue [0], keyAndValue [1].Replace ("\\n", "\n"));
 					}
-					Debug.Log ("Using language: " + l[0] + l[1]);
+					Debug.Log ("Using language: " + keyAndValue[0] + keyAndValue[1]);
 				}
 			}
 

@@ -15,7 +15,7 @@ public class Player : MonoBehaviour {
 	private static Player _this;
 	public static bool IsGameResumed = false;
 
-	private float intialPlayXOffSet = 1.0f;
+	private float initialPlayerX = 1.0f;
 
     private DateTime lastSoundPlay = DateTime.Now;
 
@@ -25,7 +25,7 @@ public class Player : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		_this = this;
-		intialPlayXOffSet = this.transform.position.x;
+		initialPlayerX = this.transform.position.x;
 		anim = GetComponent<Animator>();
 		// isGrounded and doubleJumped are both still false here, so this jump always fires and
 		// sets doubleJumped. A later tap only jumps once grounded.
@@ -41,7 +41,7 @@ public class Player : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (SOLRATIAInputManager.wichDirection().Equals (SOLRATIAInputManager.Swipe.TAP)) {
+		if (SOLRATIAInputManager.whichDirection().Equals (SOLRATIAInputManager.Swipe.TAP)) {
 			// Taps are read every frame but applied in FixedUpdate, so a tap between physics steps
 			// is not lost.
 			ShouldJump = true;
@@ -70,15 +70,15 @@ public class Player : MonoBehaviour {
 
 
 
-		if (this.transform.position.x < intialPlayXOffSet) {
-			GetComponent<Rigidbody2D>().AddForce(new Vector3(-intialPlayXOffSet * 3, this.transform.position.y, this.transform.position.z));
-		}else if (this.transform.position.x > intialPlayXOffSet) {
-			GetComponent<Rigidbody2D>().AddForce(new Vector3(intialPlayXOffSet * 3, this.transform.position.y, this.transform.position.z));
+		if (this.transform.position.x < initialPlayerX) {
+			GetComponent<Rigidbody2D>().AddForce(new Vector3(-initialPlayerX * 3, this.transform.position.y, this.transform.position.z));
+		}else if (this.transform.position.x > initialPlayerX) {
+			GetComponent<Rigidbody2D>().AddForce(new Vector3(initialPlayerX * 3, this.transform.position.y, this.transform.position.z));
 		}
 	}
 
 	public bool IsPlayerInDanger(){
-		return this.transform.position.x < intialPlayXOffSet;
+		return this.transform.position.x < initialPlayerX;
 	}
 
 	void Jump(){

@@ -96,12 +96,12 @@ public class SOLRATIAAds : MonoBehaviour {
         return this.isRewardedVideoLoaded;
     }
 
-    public void ShowRewaredVideo(Action processActionIfWhatched)
+    public void ShowRewardedVideo(Action processActionIfWatched)
     {        
         // When no video is loaded, this call does nothing and the action is never stored.
         if (this.isRewardedVideoLoaded)
         {
-            this.processActionIfRewardedWatched = processActionIfWhatched;
+            this.processActionIfRewardedWatched = processActionIfWatched;
             SOLRATIANativeAPIController.Instance.internalShowRewardedVideo();
         }        
     }
@@ -138,7 +138,7 @@ public class SOLRATIAAds : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs the action stored by the last ShowRewaredVideo call; the action stays stored
+    /// Runs the action stored by the last ShowRewardedVideo call; the action stays stored
     /// afterwards.
     /// </summary>
     public void onRewarded(string rewardAmount)

@@ -10,7 +10,7 @@ public class SOLRATIAAskRateButton : MonoBehaviour
     
     void Update()
     {
-        if (SOLRATIAInputManager.wichDirection() == SOLRATIAInputManager.Swipe.BACK_BUTTOM)
+        if (SOLRATIAInputManager.whichDirection() == SOLRATIAInputManager.Swipe.BACK_BUTTOM)
         {
             SOLRATIAAds.Instance.ShowExitAdOrFinish();
         }

@@ -34,7 +34,7 @@ public class SOLRATIAInputManager
         return Vector3.zero;
     }
 
-    public static Swipe wichDirection()
+    public static Swipe whichDirection()
     {
         // Escape, the Android back key, is checked first so it wins over a tap in the same frame.
         // Only BACK_BUTTOM, TAP or NONE are ever returned.

@@ -28,7 +28,7 @@ public class SOLRATIANativeAPIController
 				if(jo == null)
 					jo = new AndroidJavaObject("com.its.games.unityandroidplugin.SOLRATIAUnityNativeAPIPlugin");
 
-				string TACKER_ID = SOLRATIASettingReader.Instance.GetSOLRATIASetting(SOLRATIASettingReader.SOLRATIASettings_Account.AnalyticsTrackerId);
+				string TRACKER_ID = SOLRATIASettingReader.Instance.GetSOLRATIASetting(SOLRATIASettingReader.SOLRATIASettings_Account.AnalyticsTrackerId);
 				string ADMOB_APP_ID = SOLRATIASettingReader.Instance.GetSOLRATIASetting(SOLRATIASettingReader.SOLRATIASettings_Ads.AdMobAppId);
 				string GOOGLE_PLAY_ADMOB_REWARDED = SOLRATIASettingReader.Instance.GetSOLRATIASetting(SOLRATIASettingReader.SOLRATIASettings_Ads.GooglePlayAdMobRewardedId);
 				
@@ -44,7 +44,7 @@ public class SOLRATIANativeAPIController
 				
 
                 // init runs before any banner, interstitial or rewarded id is added.
-                jo.Call("init", TACKER_ID, GOOGLE_PLAY_DEV_ID, ADMOB_APP_ID); //initialize the ads
+                jo.Call("init", TRACKER_ID, GOOGLE_PLAY_DEV_ID, ADMOB_APP_ID); //initialize the ads
 
 				foreach(string banner in banners)
 				{
