@@ -75,7 +75,7 @@ public class ITSGI8NProperties {
 				// Lines have the form key=value, and a literal \n in a value becomes a newline.
 				// Only the first '=' separates, a line without one is skipped, and a repeated key
 				// throws in Add.
-				if (!String.IsNullOrEmpty (line) && !line.Trim ().Equals (string.Empty) && line.Contains ("=")) {
+				if (line.Contains ("=")) {
 					String [] keyAndValue = line.Split (new char[] {'='}, 2);
 					if (!String.IsNullOrEmpty (keyAndValue [0]) && !keyAndValue [0].Trim ().Equals (string.Empty)) {
 						dic.Add (keyAndValue [0], keyAndValue [1].Replace ("\\n", "\n"));
